@@ -1,0 +1,11 @@
+namespace MagicalFX
+{
+    /// <summary>
+    /// Static is zero, so an unset spawn mode field reads as Static.
+    /// </summary>
+    public enum SpawnMode
+    {
+        Static,
+        OnDirection
+    }
+}

@@ -1,0 +1,116 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.IO;
+
+public class SaveData
+{
+    string JsonPath()
+    {
+        return Application.persistentDataPath + "/SaveData7.txt";
+    }
+    public void SaveJson()
+    {
+        // The file is created empty first so the write always has a target. WriteAllText then
+        // replaces any earlier save in full.
+        if (!File.Exists(JsonPath()))
+        {
+            File.Create(JsonPath()).Dispose();//取消文件占用
+        }
+        Debug.Log(JsonPath());
+        string json = JsonUtility.ToJson(HippieManager.Instance.m_tLevelData, true);
+        json = StrEncryption(json, strReKey);
+        Debug.Log("开始保存" + json);
+        File.WriteAllText(JsonPath(), json); //覆盖之前的存储
+        Debug.Log("保存成功");
+    }
+
+    public LevelData ReadJson()
+    {
+        //读取之前先判断一下文件是否存在，不存在时缺少操作
+        if (!File.Exists(JsonPath()))
+        {
+            return GetInitUserData();
+        }
+        string json = File.ReadAllText(JsonPath());       
+        json = ReStrEncryption(json, strReKey);
+        LevelData userInfo = JsonUtility.FromJson<LevelData>(json);
+        // A save whose ID doesn't match this device is thrown away and replaced with fresh data,
+        // so copying a save between devices resets progress.
+        if(userInfo.strUId != SystemInfo.deviceUniqueIdentifier)
+        {
+            return GetInitUserData();
+        }
+        return userInfo;
+    }
+    public LevelData GetInitUserData()
+    {
+        LevelData m_tLevelData = new LevelData();
+        m_tLevelData.strUId = SystemInfo.deviceUniqueIdentifier;
+        m_tLevelData.bNew = true;
+        m_tLevelData.nKillCout = 0;
+        m_tLevelData.nNeedCout = 10000;
+        m_tLevelData.nGold = 100;
+        m_tLevelData.nCurCout = 0;
+        m_tLevelData.nHeroSkillID1 = 19;
+        m_tLevelData.nHeroSkillID2 = 2;
+        m_tLevelData.nUpgradeCount = 0;
+        m_tLevelData.vEFFECTLV = new List<int>();
+        // vEFFECTLV has one starting level per entry in m_vShuXing, in the same order.
+        for (int i = 0; i < HippieManager.Instance.m_pConfigManage.m_vShuXing.Count; i++)
+        {
+            var item = HippieManager.Instance.m_pConfigManage.m_vShuXing[i];
+            switch(item)
+            {
+                case 101
+                : case 201
+                : case 1102
+                : case 1202
+                : case 1302
+                : case 1402:
+                    m_tLevelData.vEFFECTLV.Add(5);                
+                    break;
+                default:
+                    if (item == 19
+                    || item == 0
+                    || item == 14
+                    || item == 15)
+                    {
+                        m_tLevelData.vEFFECTLV.Add(1);
+                    }
+                    else
+                    {
+                        m_tLevelData.vEFFECTLV.Add(0);
+                    }
+                    break;
+            }                
+        }       
+        return m_tLevelData;
+    }
+    private string strReKey = "623073470";
+    /// <summary>
+    /// This XORs each character with the key repeated. Applying it twice gives back the original
+    /// text, which is why the reverse function is identical. An empty key would fail on modulo by
+    /// zero.
+    /// </summary>
+    public string StrEncryption(string conten, string ckey)
+    {
+        char[] arr1 = conten.ToCharArray();
+        char[] arr2 = ckey.ToCharArray();
+        for (int i = 0; i < arr1.Length; i++)
+        {
+            arr1[i] ^= arr2[i % arr2.Length];
+        }
+        return new string(arr1);
+    }
+    public string ReStrEncryption(string conten, string ckey)
+    {
+        char[] arr1 = conten.ToCharArray();
+        char[] arr2 = ckey.ToCharArray();
+        for (int i = 0; i < arr1.Length; i++)
+        {
+            arr1[i] ^= arr2[i % arr2.Length];
+        }
+        return new string(arr1);
+    }
+
+}
