@@ -49,6 +49,30 @@ public enum ACTION_PLAYER_TYEP
     S1 = 21,
 }
 
+/// <summary>
+/// The hero's states by their Animator "ActionState" values, shared with ACTION_PLAYER_TYEP.
+/// </summary>
+public enum ACTION_STATE_TYEP
+{
+    idle = 0,
+    walk = 1,
+    hit = 2,
+    attack_out = 3,
+    dead = 4,
+    casting = 21,
+}
+
+/// <summary>
+/// The companion's states by the same Animator "ActionState" values.
+/// </summary>
+public enum ACTION_FATHE_TYEP
+{
+    Idle = 0,
+    Walk = 1,
+    Hit = 2,
+    Die = 4,
+}
+
 public enum ACTION_TYEP
 {
     idle = 0,

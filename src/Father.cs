@@ -167,7 +167,7 @@ public class Father : MonoBehaviour
         {
             if (currentState.IsName(ACTION_PLAYER_TYEP.Hit.ToString()))
             {
-                SetActionState((int)ACTION_PLAYER_TYEP.Idle);
+                SetActionState((int)ACTION_FATHE_TYEP.Idle);
             }
         }
     }
@@ -184,7 +184,7 @@ public class Father : MonoBehaviour
 
         // AIPath moves only in the walk state; leaving Walk for any other state blocks walking
         // again for 1 second.
-        if (nState!= (int)ACTION_PLAYER_TYEP.Walk)
+        if (nState!= (int)ACTION_FATHE_TYEP.Walk)
         {
             m_pAIPath.canMove = false;
             if (preState == (int)ACTION_FATHE_TYEP.Walk)

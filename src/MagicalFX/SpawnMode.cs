@@ -6,6 +6,7 @@ namespace MagicalFX
     public enum SpawnMode
     {
         Static,
-        OnDirection
+        OnDirection,
+        OnPosition
     }
 }
