@@ -166,6 +166,7 @@ public struct LevelData
     public List<int> vEFFECTLV;
 }
 
+[System.Serializable]
 public struct SkillData
 {
     public int nID;
