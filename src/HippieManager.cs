@@ -134,6 +134,7 @@ public class HippieManager : MonoBehaviour
 
     public void OnADCallback(string str1)
     {
+        ObjectEventDispatcher.dispatcher.dispatchEvent(new UEvent(str1), this);
     }
     /// <summary>
     /// vEFFECTLV is indexed in parallel with m_vShuXing; an ID not in the list gives level 0.
