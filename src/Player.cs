@@ -464,6 +464,7 @@ public class Player : MonoBehaviour
 
     public void OnResurrection(bool bRead = false)
     {
+        (FindObjectOfType(typeof(Father)) as Father).OnResurrection();
         UpdateSkillID(null);
         // Both revive paths grant 5 seconds of immunity. UpdateSkillID runs first so that max HP
         // is current.
