@@ -69,6 +69,17 @@ public class Player : MonoBehaviour
     }
     void AddActionEvent(string strName, float fTime)
     {
+        foreach (AnimationClip clip in m_pAnimator.runtimeAnimatorController.animationClips)
+        {
+            if (clip.name == strName)
+            {
+                AnimationEvent evt = new AnimationEvent();
+                evt.functionName = "OnCasting";
+                evt.time = fTime;
+                evt.stringParameter = clip.name;
+                clip.AddEvent(evt);
+            }
+        }
     }
 
     public void OnCasting(string ss)
