@@ -64,6 +64,26 @@ public class ConfigTests : GameTest
         Assert.Equal(7, Manager.m_tLevelData.nUpgradeCount);
     }
 
+    [Fact]
+    public void UpgradesPassOverEntriesAtTheirCap()
+    {
+        Start();
+        var vID = Manager.m_pConfigManage.m_vShuXing;
+        var vLv = Manager.m_tLevelData.vEFFECTLV;
+        foreach (int nID in new[] { 19, 0, 14, 15 })
+            vLv[vID.IndexOf(nID)] = 10;
+        vLv[vID.IndexOf(602)] = 5;
+        vLv[vID.IndexOf(702)] = 20;
+        Manager.m_tLevelData.nKillCout = 1000;
+        Play("click UpLv");
+        for (int i = 0; i < 60; i++)
+            Play("click AD");
+        Assert.Equal(60, Manager.m_tLevelData.nUpgradeCount);
+        Assert.Equal(new[] { 10, 10, 10, 10 }, new[] { 19, 0, 14, 15 }.Select(n => vLv[vID.IndexOf(n)]));
+        Assert.Equal(5, vLv[vID.IndexOf(602)]);
+        Assert.Equal(20, vLv[vID.IndexOf(702)]);
+    }
+
     static string Row(Extract pPanel, int n)
     {
         return pPanel.m_pList.GetChild(n).GetComponent<UnityEngine.UI.Text>().text;

@@ -34,7 +34,12 @@ public class EnemyTests : GameTest
     {
         Start();
         Enemy pEnemy = SpawnEnemy(new Vector3(0, 0, 10));
+        Engine.Step(Frame);
+        // Its bar shows only after a hit.
+        Assert.False(Shows("Canvas/EnemyHP/HP/Lv: Lv1"));
         pEnemy.OnTakeHurt(29, 0);
+        Engine.Run(0.3f);
+        Assert.True(Shows("Canvas/EnemyHP/HP/Lv: Lv1"));
         Assert.False(pEnemy.m_bDead);
         pEnemy.OnTakeHurt(1, 0);
         Assert.True(pEnemy.m_bDead);
@@ -67,6 +72,34 @@ public class EnemyTests : GameTest
         Engine.Run(3.2f);
         Assert.Equal(103, Manager.m_tLevelData.nCurCout);
         Assert.Equal(3, Enemies().Count(e => !e.m_bBoos));
+    }
+
+    [Fact]
+    public void AnEnemyGoesForTheNearerLivingOfTheCompanionAndTheHero()
+    {
+        Start();
+        Engine.Run(5f);
+        SpawnEnemy(new Vector3(0, 0, -3));
+        Engine.Run(2 * Frame);
+        Assert.Equal((int)ACTION_FATHE_TYEP.Hit, State(Companion.gameObject));
+        Assert.Equal(1000, Manager.m_tLevelData.nCurHP);
+
+        Companion.OnTakeHurt(1000);
+        Engine.Run(1.5f);
+        Assert.Equal(990, Manager.m_tLevelData.nCurHP);
+    }
+
+    [Fact]
+    public void NoEnemySpawnsWhileFiftyAreAlive()
+    {
+        Start(true);
+        Manager.m_tLevelData.nCurCout = 60;
+        Manager.m_tLevelData.nKillCout = 10;
+        Engine.Run(3.2f);
+        Assert.Equal(60, Manager.m_tLevelData.nCurCout);
+        Manager.m_tLevelData.nKillCout = 11;
+        Engine.Run(3f);
+        Assert.Equal(61, Manager.m_tLevelData.nCurCout);
     }
 
     [Fact]
