@@ -146,7 +146,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { W, A, S, D, J, U, I, Escape, Space, Return }
+    public enum KeyCode { W, A, S, D, J, U, I, Escape }
 
     public static class Input
     {
