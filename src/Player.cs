@@ -498,7 +498,8 @@ public class Player : MonoBehaviour
             m_pHP.SetHP(HippieManager.Instance.m_tLevelData.nCurHP, m_tEnemyData.nHP);
             m_bDead = false;
         }
-        SetActionState((int)ACTION_STATE_TYEP.idle);
+        if (!m_bDead)
+            SetActionState((int)ACTION_STATE_TYEP.idle);
     }
 
     void ShowText(string strData)
