@@ -116,7 +116,7 @@ public class SoundManager
             if (!m_bMusic)
                 m_pBGM.GetComponent<Sound>().SetVolume(0);
             else
-                m_pBGM.GetComponent<Sound>().SetVolume(1);
+                m_pBGM.GetComponent<Sound>().SetVolume(0.5f);
         }
     }
 }

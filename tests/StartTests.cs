@@ -27,6 +27,7 @@ public class StartTests : GameTest
 
         Start();
         Assert.True(Hero.m_bDead);
+        Assert.Equal((int)ACTION_STATE_TYEP.dead, State(Hero.gameObject));
         Assert.Equal(40, Manager.m_tLevelData.nGold);
         Assert.NotNull(Object.FindObjectOfType(typeof(Resurrection)));
         Assert.False(Shows("没有教学"));
@@ -89,5 +90,7 @@ public class StartTests : GameTest
         Manager.m_pSoundManager.PlayBGM("Sound/BG1");
         Engine.Step(Frame);
         Assert.Equal(0, Sounds().Single(s => s.clip.name == "Sound/BG1").volume);
+        Manager.m_pSoundManager.SetMusic(true);
+        Assert.Equal(0.5f, Sounds().Single(s => s.clip.name == "Sound/BG1").volume);
     }
 }
