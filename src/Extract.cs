@@ -48,23 +48,23 @@ public class Extract : MonoBehaviour
 
         for (int n = 0; n < HippieManager.Instance.m_pConfigManage.m_vShuXing.Count; n++)
         {
-            SkillData skidldata = HippieManager.Instance.m_pConfigManage.GetSkillData(HippieManager.Instance.m_pConfigManage.m_vShuXing[n], 1);
+            SkillData skillData = HippieManager.Instance.m_pConfigManage.GetSkillData(HippieManager.Instance.m_pConfigManage.m_vShuXing[n], 1);
             // Level lists are read by the same index as m_vShuXing, so both must have the same
             // order and length.
-            skidldata.nLv = HippieManager.Instance.m_tLevelData.vEFFECTLV[n];
-            skidldata.nHurt = skidldata.nHurt * skidldata.nLv;
+            skillData.nLv = HippieManager.Instance.m_tLevelData.vEFFECTLV[n];
+            skillData.nHurt = skillData.nHurt * skillData.nLv;
             GameObject item = GameObject.Instantiate(Resources.Load("Prefabs/UI/ExtractText") as GameObject);
 
             item.transform.SetParent(m_pList.transform, false);
 
             // These skill IDs show a level; IDs ending in 2 show their value as a percent; the
             // rest show a flat value.
-            if(skidldata.nID == 19 || skidldata.nID == 0 || skidldata.nID == 14 || skidldata.nID == 15)
-                item.GetComponent<Text>().text = string.Format("{0}  <color=green>LV{1}</color>", skidldata.strName, skidldata.nLv);
-            else if(skidldata.nID %10 == 2)
-                item.GetComponent<Text>().text = string.Format("{0}  <color=green>{1}%</color>", skidldata.strName, skidldata.nHurt);
+            if(skillData.nID == 19 || skillData.nID == 0 || skillData.nID == 14 || skillData.nID == 15)
+                item.GetComponent<Text>().text = string.Format("{0}  <color=green>LV{1}</color>", skillData.strName, skillData.nLv);
+            else if(skillData.nID %10 == 2)
+                item.GetComponent<Text>().text = string.Format("{0}  <color=green>{1}%</color>", skillData.strName, skillData.nHurt);
             else
-                item.GetComponent<Text>().text = string.Format("{0}  <color=green>{1}</color>", skidldata.strName, skidldata.nHurt);
+                item.GetComponent<Text>().text = string.Format("{0}  <color=green>{1}</color>", skillData.strName, skillData.nHurt);
         }
 
         // Upgrades allowed are 5 plus one per 10 kills, minus those used; for example 23 kills and
@@ -186,15 +186,15 @@ public class Extract : MonoBehaviour
         }
 
         // Level 1 data is read, so the message shows the gain of one level.
-        SkillData skidldata = HippieManager.Instance.m_pConfigManage.GetSkillData(nShuXingID, 1);
+        SkillData skillData = HippieManager.Instance.m_pConfigManage.GetSkillData(nShuXingID, 1);
 
         string strInfo = "";
-        if (skidldata.nID == 19 || skidldata.nID == 0 || skidldata.nID == 14 || skidldata.nID == 15)
-            strInfo = string.Format("{0} Lv +1 !", skidldata.strName);
-        else if (skidldata.nID % 10 == 2)
-            strInfo = string.Format("{0} +{1}% !", skidldata.strName, skidldata.nHurt);
+        if (skillData.nID == 19 || skillData.nID == 0 || skillData.nID == 14 || skillData.nID == 15)
+            strInfo = string.Format("{0} Lv +1 !", skillData.strName);
+        else if (skillData.nID % 10 == 2)
+            strInfo = string.Format("{0} +{1}% !", skillData.strName, skillData.nHurt);
         else
-            strInfo = string.Format("{0} +{1} !", skidldata.strName, skidldata.nHurt);
+            strInfo = string.Format("{0} +{1} !", skillData.strName, skillData.nHurt);
 
         HippieManager.Instance.ShowTextTips(strInfo);
 

@@ -8,7 +8,7 @@ public class GameScene : MonoBehaviour
 {
     float m_fTime ;
     Text m_pGoldText;
-    Text m_pSkillText;
+    Text m_pKillText;
     bool m_bHaveBoss;
     public Transform[] m_vEnemyEntrance;
     UEventListener.EventListenerDelegate m_pEVent_UI_UpdateGold;
@@ -17,7 +17,7 @@ public class GameScene : MonoBehaviour
         // Registered here and removed in OnDestroy, so a destroyed scene gets no gold updates.
         m_pEVent_UI_UpdateGold = ObjectEventDispatcher.dispatcher.addEventListener("UI_UpdateGold", OnUpdateGold);
         m_pGoldText = GameObject.Find("Canvas").transform.Find("FatheUI").Find("Gold").Find("Text").GetComponent<Text>();
-        m_pSkillText = GameObject.Find("Canvas").transform.Find("FatheUI").Find("Kill").Find("Text").GetComponent<Text>();
+        m_pKillText = GameObject.Find("Canvas").transform.Find("FatheUI").Find("Kill").Find("Text").GetComponent<Text>();
     }
     private void OnDestroy()
     {
@@ -27,7 +27,7 @@ public class GameScene : MonoBehaviour
     void OnUpdateGold(UEvent e)
     {
         m_pGoldText.text =HippieManager.Instance.m_tLevelData.nGold.ToString();
-        m_pSkillText.text = HippieManager.Instance.m_tLevelData.nKillCout.ToString();
+        m_pKillText.text = HippieManager.Instance.m_tLevelData.nKillCout.ToString();
     }
     // Start is called before the first frame update
     void Start()

@@ -31,7 +31,7 @@ public class HippieManager : MonoBehaviour
     /// <summary>
     /// 第一次初始化
     /// </summary>
-    public void TestMethod()
+    public void Init()
     {
         ShowLoading(true);
         m_tLevelData = new LevelData();

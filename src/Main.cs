@@ -43,7 +43,7 @@ public class Main : MonoBehaviour
         HippieManager.Instance.ShowLoading(true);
 
         // Runs after the scale values are stored, so setup can use them.
-        HippieManager.Instance.TestMethod();
+        HippieManager.Instance.Init();
        
 
     }

@@ -62,9 +62,9 @@ public class MainUI : MonoBehaviour
 
     public void UpdateSkill(UEvent e)
     {
-        SkillData skidldata = HippieManager.Instance.m_pConfigManage.GetSkillData(HippieManager.Instance.m_tLevelData.nHeroSkillID1, 1);
-        transform.Find("Hero1").GetComponent<OneItem>().SetData(skidldata);
-        skidldata = HippieManager.Instance.m_pConfigManage.GetSkillData(HippieManager.Instance.m_tLevelData.nHeroSkillID2, 1);
-        transform.Find("Hero2").GetComponent<OneItem>().SetData(skidldata);
+        SkillData skillData = HippieManager.Instance.m_pConfigManage.GetSkillData(HippieManager.Instance.m_tLevelData.nHeroSkillID1, 1);
+        transform.Find("Hero1").GetComponent<OneItem>().SetData(skillData);
+        skillData = HippieManager.Instance.m_pConfigManage.GetSkillData(HippieManager.Instance.m_tLevelData.nHeroSkillID2, 1);
+        transform.Find("Hero2").GetComponent<OneItem>().SetData(skillData);
     }
 }

@@ -35,8 +35,8 @@ public class OneItem : MonoBehaviour
         m_tSkillData = skillData;
         m_pName.text = m_tSkillData.strName;
         m_pLv.text = "Lv" + m_tSkillData.nLv;
-        Sprite aasf = Resources.Load(m_tSkillData.strIcon, typeof(Sprite)) as Sprite;
+        Sprite pSprite = Resources.Load(m_tSkillData.strIcon, typeof(Sprite)) as Sprite;
 
-        m_pIcon.sprite = aasf;
+        m_pIcon.sprite = pSprite;
     }
 }

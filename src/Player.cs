@@ -304,20 +304,20 @@ public class Player : MonoBehaviour
         Dictionary<float, GameObject> list = new Dictionary<float, GameObject> { };
         GameObject[] pObjList = GameObject.FindGameObjectsWithTag("Enemy");
         List<float> vDis = new List<float> { };
-        for (int npp = 0; npp < pObjList.Length; npp++)
+        for (int i = 0; i < pObjList.Length; i++)
         {
-            if(!pObjList[npp].GetComponent<Enemy>().m_bDead)
+            if(!pObjList[i].GetComponent<Enemy>().m_bDead)
             {
-                float data = Vector3.Distance(pObjList[npp].transform.localPosition, transform.localPosition);
+                float fDis = Vector3.Distance(pObjList[i].transform.localPosition, transform.localPosition);
                 // The distance is the dictionary key, so an enemy at exactly the same distance as
                 // an earlier one is dropped. The random index is taken before the sort, but it
                 // still picks from the sorted list.
-                if (!list.ContainsKey(data))
+                if (!list.ContainsKey(fDis))
                 {
-                    list.Add(data, pObjList[npp].gameObject);
-                    if(!vDis.Contains(data))
+                    list.Add(fDis, pObjList[i].gameObject);
+                    if(!vDis.Contains(fDis))
                     {
-                        vDis.Add(data);
+                        vDis.Add(fDis);
                     }
                 }
             }            
@@ -634,16 +634,16 @@ public class Player : MonoBehaviour
         Transform pEnemy = GameObject.Find("GameScene").transform.Find("Enemy");
         // Only enemies closer than 5 units are picked up by this search. It returns null if none
         // are in range.
-        float fdd = 5.0f;
+        float fMinDis = 5.0f;
         for(int i = 0;i < pEnemy.childCount;i++)
         {
             Transform pEnemytemp = pEnemy.GetChild(i);
             if(!pEnemytemp.GetComponent<Enemy>().m_bDead)
             {
                 float fDis = Vector3.Distance(transform.position, pEnemytemp.position);
-                if (fDis < fdd)
+                if (fDis < fMinDis)
                 {
-                    fdd = fDis;
+                    fMinDis = fDis;
                     selectEnemy = pEnemytemp;
                 }
             }            
@@ -775,14 +775,14 @@ public class Player : MonoBehaviour
     {
         // The empty parent object removes the sword wave after 2 seconds even if the prefab itself
         // has no lifetime.
-        GameObject data = new GameObject(); ;
-        Destroy(data, 2);
+        GameObject pParent = new GameObject(); ;
+        Destroy(pParent, 2);
         GameObject go = Object.Instantiate(Resources.Load("Prefabs/Player/JianQi") as GameObject);
-        go.transform.parent = data.transform;
+        go.transform.parent = pParent.transform;
         Vector3 pos = transform.position + transform.forward * 2;
         pos.y ++;
-        data.transform.position = pos;
+        pParent.transform.position = pos;
         Vector3 rotate = transform.eulerAngles;     
-        data.transform.eulerAngles = rotate;
+        pParent.transform.eulerAngles = rotate;
     }
 }

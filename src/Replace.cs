@@ -45,11 +45,11 @@ public class Replace : MonoBehaviour
         {
             // Each entry is shown at its current effect level.
             int nLv = HippieManager.Instance.GetEffectLv(vHero1Skill[n]);
-            SkillData skidldata = HippieManager.Instance.m_pConfigManage.GetSkillData(vHero1Skill[n], nLv);
+            SkillData skillData = HippieManager.Instance.m_pConfigManage.GetSkillData(vHero1Skill[n], nLv);
             GameObject item = GameObject.Instantiate(Resources.Load("Prefabs/UI/SkillItem2") as GameObject);
 
             item.transform.SetParent(m_pList.transform, false);
-            item.transform.GetComponent<SkillItem2>().SetData(skidldata, OnTouchSkillTeplace);
+            item.transform.GetComponent<SkillItem2>().SetData(skillData, OnTouchSkillTeplace);
         }
     }
 

@@ -44,17 +44,17 @@ public class SaveData
     }
     public LevelData GetInitUserData()
     {
-        LevelData m_tLevelData = new LevelData();
-        m_tLevelData.strUId = SystemInfo.deviceUniqueIdentifier;
-        m_tLevelData.bNew = true;
-        m_tLevelData.nKillCout = 0;
-        m_tLevelData.nNeedCout = 10000;
-        m_tLevelData.nGold = 100;
-        m_tLevelData.nCurCout = 0;
-        m_tLevelData.nHeroSkillID1 = 19;
-        m_tLevelData.nHeroSkillID2 = 2;
-        m_tLevelData.nUpgradeCount = 0;
-        m_tLevelData.vEFFECTLV = new List<int>();
+        LevelData tLevelData = new LevelData();
+        tLevelData.strUId = SystemInfo.deviceUniqueIdentifier;
+        tLevelData.bNew = true;
+        tLevelData.nKillCout = 0;
+        tLevelData.nNeedCout = 10000;
+        tLevelData.nGold = 100;
+        tLevelData.nCurCout = 0;
+        tLevelData.nHeroSkillID1 = 19;
+        tLevelData.nHeroSkillID2 = 2;
+        tLevelData.nUpgradeCount = 0;
+        tLevelData.vEFFECTLV = new List<int>();
         // vEFFECTLV has one starting level per entry in m_vShuXing, in the same order.
         for (int i = 0; i < HippieManager.Instance.m_pConfigManage.m_vShuXing.Count; i++)
         {
@@ -67,7 +67,7 @@ public class SaveData
                 : case 1202
                 : case 1302
                 : case 1402:
-                    m_tLevelData.vEFFECTLV.Add(5);                
+                    tLevelData.vEFFECTLV.Add(5);                
                     break;
                 default:
                     if (item == 19
@@ -75,16 +75,16 @@ public class SaveData
                     || item == 14
                     || item == 15)
                     {
-                        m_tLevelData.vEFFECTLV.Add(1);
+                        tLevelData.vEFFECTLV.Add(1);
                     }
                     else
                     {
-                        m_tLevelData.vEFFECTLV.Add(0);
+                        tLevelData.vEFFECTLV.Add(0);
                     }
                     break;
             }                
         }       
-        return m_tLevelData;
+        return tLevelData;
     }
     private string strReKey = "623073470";
     /// <summary>
