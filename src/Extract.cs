@@ -59,7 +59,7 @@ public class Extract : MonoBehaviour
 
             // These skill IDs show a level; IDs ending in 2 show their value as a percent; the
             // rest show a flat value.
-            if(skillData.nID == 19 || skillData.nID == 0 || skillData.nID == 14 || skillData.nID == 15)
+            if(skillData.nID == (int)EFFECT_TYEP.S1 || skillData.nID == (int)EFFECT_TYEP.S2 || skillData.nID == (int)EFFECT_TYEP.S3 || skillData.nID == (int)EFFECT_TYEP.S4)
                 item.GetComponent<Text>().text = string.Format("{0}  <color=green>LV{1}</color>", skillData.strName, skillData.nLv);
             else if(skillData.nID %10 == 2)
                 item.GetComponent<Text>().text = string.Format("{0}  <color=green>{1}%</color>", skillData.strName, skillData.nHurt);
@@ -151,18 +151,18 @@ public class Extract : MonoBehaviour
         List<int> effectid = new List<int>();
         for (int n = 0; n < HippieManager.Instance.m_pConfigManage.m_vShuXing.Count; n++)
         {
-            if (HippieManager.Instance.m_pConfigManage.m_vShuXing[n] == 19 || HippieManager.Instance.m_pConfigManage.m_vShuXing[n] == 0
-                || HippieManager.Instance.m_pConfigManage.m_vShuXing[n] == 14 || HippieManager.Instance.m_pConfigManage.m_vShuXing[n] == 15)
+            if (HippieManager.Instance.m_pConfigManage.m_vShuXing[n] == (int)EFFECT_TYEP.S1 || HippieManager.Instance.m_pConfigManage.m_vShuXing[n] == (int)EFFECT_TYEP.S2
+                || HippieManager.Instance.m_pConfigManage.m_vShuXing[n] == (int)EFFECT_TYEP.S3 || HippieManager.Instance.m_pConfigManage.m_vShuXing[n] == (int)EFFECT_TYEP.S4)
             {
                 if (HippieManager.Instance.m_tLevelData.vEFFECTLV[n] < 10)
                     effectid.Add(HippieManager.Instance.m_pConfigManage.m_vShuXing[n]);
             }
-            else if(HippieManager.Instance.m_pConfigManage.m_vShuXing[n] == 602)
+            else if(HippieManager.Instance.m_pConfigManage.m_vShuXing[n] == (int)EFFECT_TYEP.Sucking)
             {
                 if (HippieManager.Instance.m_tLevelData.vEFFECTLV[n] < 5)
                     effectid.Add(HippieManager.Instance.m_pConfigManage.m_vShuXing[n]);
             }
-            else if (HippieManager.Instance.m_pConfigManage.m_vShuXing[n] == 702)
+            else if (HippieManager.Instance.m_pConfigManage.m_vShuXing[n] == (int)EFFECT_TYEP.Crit_p)
             {
                 if (HippieManager.Instance.m_tLevelData.vEFFECTLV[n] < 20)
                     effectid.Add(HippieManager.Instance.m_pConfigManage.m_vShuXing[n]);
@@ -189,7 +189,7 @@ public class Extract : MonoBehaviour
         SkillData skillData = HippieManager.Instance.m_pConfigManage.GetSkillData(nShuXingID, 1);
 
         string strInfo = "";
-        if (skillData.nID == 19 || skillData.nID == 0 || skillData.nID == 14 || skillData.nID == 15)
+        if (skillData.nID == (int)EFFECT_TYEP.S1 || skillData.nID == (int)EFFECT_TYEP.S2 || skillData.nID == (int)EFFECT_TYEP.S3 || skillData.nID == (int)EFFECT_TYEP.S4)
             strInfo = string.Format("{0} Lv +1 !", skillData.strName);
         else if (skillData.nID % 10 == 2)
             strInfo = string.Format("{0} +{1}% !", skillData.strName, skillData.nHurt);

@@ -64,8 +64,8 @@ public class Player : MonoBehaviour
     {
         Index = HippieManager.Instance.m_tLevelData.nHeroSkillID1;          
         m_tCurSkillData = HippieManager.Instance.m_pConfigManage.GetSkillData(Index, HippieManager.Instance.GetEffectLv(Index));
-        m_tEnemyData.nHP = (int)HippieManager.Instance.GetEffectValue(201);
-        m_tEnemyData.nAttack = (int)HippieManager.Instance.GetEffectValue(101);
+        m_tEnemyData.nHP = (int)HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.HP);
+        m_tEnemyData.nAttack = (int)HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.Attack);
     }
     void AddActionEvent(string strName, float fTime)
     {
@@ -100,7 +100,7 @@ public class Player : MonoBehaviour
         }
         if (HippieManager.Instance.m_bPause)//暂停不处理按键等
         {
-            SetActionState(0);
+            SetActionState((int)ACTION_STATE_TYEP.idle);
             return;
         }
         // The cooldown is clamped at 0 so UpdateCDUI hides the overlay on the frame it expires.
@@ -435,13 +435,13 @@ public class Player : MonoBehaviour
             ShowText("免疫");
             return;
         }
-        float nShanBi = HippieManager.Instance.GetEffectValue(402);
+        float nShanBi = HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.Dodge);
         if (Random.Range(0f, 100f) < nShanBi)
         {
             ShowText("闪避");
             return;
         }
-        float nHuFei = HippieManager.Instance.GetEffectValue(301);
+        float nHuFei = HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.Defense);
         if (nHuFei > 0)
         {
             // Armour reduces damage with diminishing returns: the cut is fHurt * armour / (armour
@@ -721,7 +721,7 @@ public class Player : MonoBehaviour
                 // attack 10 gives 9 to 11.
                 int nHurt = Mathf.CeilToInt((float)m_tEnemyData.nAttack * Random.Range(0.9f, 1.1f));
                 float nZhiCanRand = Random.Range(0f, 100f);
-                float nZhiCanShu = HippieManager.Instance.GetEffectValue(502);
+                float nZhiCanShu = HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.Cause);
                 // This bonus fires only when the roll is at most 3, about a 3 in 100 chance.
                 // nZhiCanShu is a percentage, so 200 doubles the hit.
                 if (nZhiCanShu > 0 && nZhiCanRand <= 3)
@@ -733,30 +733,30 @@ public class Player : MonoBehaviour
                 // value of 0 makes that step deal 0 damage.
                 if (nIndex == (int)ACTION_PLAYER_TYEP.A1)
                 {
-                    nHurt = Mathf.CeilToInt(HippieManager.Instance.GetEffectValue(1102) / 100.0f * nHurt);
+                    nHurt = Mathf.CeilToInt(HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.A1_p) / 100.0f * nHurt);
                 }
                 else if (nIndex == (int)ACTION_PLAYER_TYEP.A2)
                 {
-                    nHurt = Mathf.CeilToInt(HippieManager.Instance.GetEffectValue(1202) / 100.0f * nHurt);
+                    nHurt = Mathf.CeilToInt(HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.A2_p) / 100.0f * nHurt);
                 }
                 else if (nIndex == (int)ACTION_PLAYER_TYEP.A3)
                 {
-                    nHurt = Mathf.CeilToInt(HippieManager.Instance.GetEffectValue(1302) / 100.0f * nHurt);
+                    nHurt = Mathf.CeilToInt(HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.A3_p) / 100.0f * nHurt);
                 }
                 else if (nIndex == (int)ACTION_PLAYER_TYEP.A4)
                 {
-                    nHurt = Mathf.CeilToInt(HippieManager.Instance.GetEffectValue(1402) / 100.0f * nHurt);
+                    nHurt = Mathf.CeilToInt(HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.A4_p) / 100.0f * nHurt);
                 }
                 float nBaoJiRand = Random.Range(0f, 100f);
-                float nBaoJiShu = HippieManager.Instance.GetEffectValue(702);
+                float nBaoJiShu = HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.Crit_p);
                 // The crit chance is a percentage compared against a 0 to 100 roll. The crit
                 // multiplier is applied after the combo multiplier, so the two stack by
                 // multiplication.
                 if (nBaoJiRand < nBaoJiShu)//暴击
                 {
-                    nHurt = Mathf.CeilToInt(HippieManager.Instance.GetEffectValue(802) / 100.0f * nHurt);
+                    nHurt = Mathf.CeilToInt(HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.CritAttack_p) / 100.0f * nHurt);
                 }
-                float nXueXi = HippieManager.Instance.GetEffectValue(602);
+                float nXueXi = HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.Sucking);
                 if (nXueXi > 0)
                 {
                     // Lifesteal is a percentage of the final damage, rounded up, and added to

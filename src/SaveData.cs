@@ -51,7 +51,7 @@ public class SaveData
         tLevelData.nNeedCout = 10000;
         tLevelData.nGold = 100;
         tLevelData.nCurCout = 0;
-        tLevelData.nHeroSkillID1 = 19;
+        tLevelData.nHeroSkillID1 = (int)EFFECT_TYEP.S1;
         tLevelData.nHeroSkillID2 = 2;
         tLevelData.nUpgradeCount = 0;
         tLevelData.vEFFECTLV = new List<int>();
@@ -61,19 +61,19 @@ public class SaveData
             var item = HippieManager.Instance.m_pConfigManage.m_vShuXing[i];
             switch(item)
             {
-                case 101
-                : case 201
-                : case 1102
-                : case 1202
-                : case 1302
-                : case 1402:
+                case (int)EFFECT_TYEP.Attack
+                : case (int)EFFECT_TYEP.HP
+                : case (int)EFFECT_TYEP.A1_p
+                : case (int)EFFECT_TYEP.A2_p
+                : case (int)EFFECT_TYEP.A3_p
+                : case (int)EFFECT_TYEP.A4_p:
                     tLevelData.vEFFECTLV.Add(5);                
                     break;
                 default:
-                    if (item == 19
-                    || item == 0
-                    || item == 14
-                    || item == 15)
+                    if (item == (int)EFFECT_TYEP.S1
+                    || item == (int)EFFECT_TYEP.S2
+                    || item == (int)EFFECT_TYEP.S3
+                    || item == (int)EFFECT_TYEP.S4)
                     {
                         tLevelData.vEFFECTLV.Add(1);
                     }

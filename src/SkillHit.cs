@@ -74,9 +74,9 @@ public class SkillHit : MonoBehaviour
                         { 
                             int buffID = 0;
 
-                            if(m_tSkillData.nID == 14)
+                            if(m_tSkillData.nID == (int)EFFECT_TYEP.S3)
                                 buffID = 1;
-                            else if(m_tSkillData.nID == 0)
+                            else if(m_tSkillData.nID == (int)EFFECT_TYEP.S2)
                                 buffID = 2;
 
                             // Assumes every collider tagged Enemy carries an Enemy component.
