@@ -161,7 +161,6 @@ public class Father : MonoBehaviour
 
     void CheckActionComplete()
     {
-        int actionState = GetActionState();
         AnimatorStateInfo currentState = m_pAnimator.GetCurrentAnimatorStateInfo(0);
         if (currentState.normalizedTime > 1f)
         {

@@ -35,8 +35,6 @@ public class OneItem : MonoBehaviour
         m_tSkillData = skillData;
         m_pName.text = m_tSkillData.strName;
         m_pLv.text = "Lv" + m_tSkillData.nLv;
-        Sprite pSprite = Resources.Load(m_tSkillData.strIcon, typeof(Sprite)) as Sprite;
-
-        m_pIcon.sprite = pSprite;
+        m_pIcon.sprite = Resources.Load(m_tSkillData.strIcon, typeof(Sprite)) as Sprite;
     }
 }

@@ -64,8 +64,8 @@ public class Player : MonoBehaviour
     {
         Index = HippieManager.Instance.m_tLevelData.nHeroSkillID1;          
         m_tCurSkillData = HippieManager.Instance.m_pConfigManage.GetSkillData(Index, HippieManager.Instance.GetEffectLv(Index));
-        m_tEnemyData.nHP = (int)HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.HP);
-        m_tEnemyData.nAttack = (int)HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.Attack);
+        m_tEnemyData.nHP = HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.HP);
+        m_tEnemyData.nAttack = HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.Attack);
     }
     void AddActionEvent(string strName, float fTime)
     {
@@ -322,18 +322,16 @@ public class Player : MonoBehaviour
                 }
             }            
         }
-        if (vDis.ToArray().Length != 0)
+        if (vDis.Count != 0)
         {
             int index = 0;
             if (!bNear)
             {
-                index = Random.Range(0, vDis.ToArray().Length);
+                index = Random.Range(0, vDis.Count);
             }
             vDis.Sort();
-            GameObject pTemp;
-            list.TryGetValue(vDis[index], out pTemp);
-            Debug.Log(pTemp.name);
-            pAttackObj = pTemp;
+            list.TryGetValue(vDis[index], out pAttackObj);
+            Debug.Log(pAttackObj.name);
         }
         return pAttackObj;
     }
@@ -401,24 +399,20 @@ public class Player : MonoBehaviour
 
     void Shoot(GameObject skill)
     {
-        GameObject go;
-        go = (GameObject)GameObject.Instantiate(skill, transform.position + Vector3.up * 1.5f + transform.forward * 2f, skill.transform.rotation);
+        GameObject go = GameObject.Instantiate(skill, transform.position + Vector3.up * 1.5f + transform.forward * 2f, skill.transform.rotation);
         go.transform.forward = (positionLook - transform.position).normalized;
     }
 
     void Place(GameObject skill)
     {
-        GameObject go;
-        go = (GameObject)GameObject.Instantiate(skill, positionLook, skill.transform.rotation);
+        GameObject.Instantiate(skill, positionLook, skill.transform.rotation);
     }
 
 
     void PlaceDirection(GameObject skill)
     {
-        GameObject go;
-        MagicalFX.FX_Position temp_fx;
-        go = (GameObject)GameObject.Instantiate(skill, transform.position + transform.forward, skill.transform.rotation);
-        temp_fx = go.GetComponent<MagicalFX.FX_Position>();
+        GameObject go = GameObject.Instantiate(skill, transform.position + transform.forward, skill.transform.rotation);
+        MagicalFX.FX_Position temp_fx = go.GetComponent<MagicalFX.FX_Position>();
         if (temp_fx.Mode == MagicalFX.SpawnMode.OnDirection)
             temp_fx.transform.forward = transform.forward;
     }
@@ -447,7 +441,7 @@ public class Player : MonoBehaviour
             // Armour reduces damage with diminishing returns: the cut is fHurt * armour / (armour
             // + 100). Example: 50 damage with armour 100 removes (int)(50 * 100 / 200) = 25, so 25
             // is taken. The cast truncates, so the player never loses less than the exact value.
-            fHurt = fHurt - (int)((float)fHurt * nHuFei / (nHuFei + 100));
+            fHurt = fHurt - (int)(fHurt * nHuFei / (nHuFei + 100));
         }
         ShowText(fHurt.ToString());
         HippieManager.Instance.m_tLevelData.nCurHP -= fHurt;
@@ -601,7 +595,6 @@ public class Player : MonoBehaviour
     }
     private void CheckActionComplete()
     {
-        var ActionState = GetActionState();
         AnimatorStateInfo animatorInfo = m_pAnimator.GetCurrentAnimatorStateInfo(0);
         // When the clip has played past its end, these one-shot actions fall back to idle. The
         // looping walk and idle clips are left as they are.
@@ -719,7 +712,7 @@ public class Player : MonoBehaviour
                 int nIndex = GetActionState();
                 // Base damage is attack scaled by a random 0.9 to 1.1 and rounded up. Example:
                 // attack 10 gives 9 to 11.
-                int nHurt = Mathf.CeilToInt((float)m_tEnemyData.nAttack * Random.Range(0.9f, 1.1f));
+                int nHurt = Mathf.CeilToInt(m_tEnemyData.nAttack * Random.Range(0.9f, 1.1f));
                 float nZhiCanRand = Random.Range(0f, 100f);
                 float nZhiCanShu = HippieManager.Instance.GetEffectValue((int)EFFECT_TYEP.Cause);
                 // This bonus fires only when the roll is at most 3, about a 3 in 100 chance.
@@ -775,14 +768,13 @@ public class Player : MonoBehaviour
     {
         // The empty parent object removes the sword wave after 2 seconds even if the prefab itself
         // has no lifetime.
-        GameObject pParent = new GameObject(); ;
+        GameObject pParent = new GameObject();
         Destroy(pParent, 2);
         GameObject go = Object.Instantiate(Resources.Load("Prefabs/Player/JianQi") as GameObject);
         go.transform.parent = pParent.transform;
         Vector3 pos = transform.position + transform.forward * 2;
         pos.y ++;
         pParent.transform.position = pos;
-        Vector3 rotate = transform.eulerAngles;     
-        pParent.transform.eulerAngles = rotate;
+        pParent.transform.eulerAngles = transform.eulerAngles;
     }
 }

@@ -27,8 +27,7 @@ public class Sound : MonoBehaviour
     public void Play(string str, bool bLoop = false)
     {
         // The clip path is relative to a Resources folder; a missing clip leaves the clip unset.
-        AudioClip a = Resources.Load<AudioClip>(str);
-        m_pSoundPlay.clip = a;
+        m_pSoundPlay.clip = Resources.Load<AudioClip>(str);
         m_pSoundPlay.Play();
 
         m_pSoundPlay.loop = bLoop;

@@ -59,7 +59,7 @@ public class SoundManager
 
     public void StopAllSoundEffect()
     {
-        for (int n = 0; n < vSoundEffect.ToArray().Length; n++)
+        for (int n = 0; n < vSoundEffect.Count; n++)
         {
             // Destroy takes effect at frame end, so each Sound's OnDestroy runs after Clear and
             // finds nothing left to remove.
@@ -73,7 +73,7 @@ public class SoundManager
 
     public void StopSoundEffect(GameObject pObj)
     {
-        for (int n = 0; n < vSoundEffect.ToArray().Length; n++)
+        for (int n = 0; n < vSoundEffect.Count; n++)
         {
             if(pObj == vSoundEffect[n])
             {
